@@ -1,0 +1,7 @@
+namespace CryptoLib
+{
+    public interface IZJCryptoClient
+    {
+        string PublicEncrept(string plainText);
+    }
+}

@@ -1,0 +1,8 @@
+namespace LazyTest.Model
+{
+	public enum StorePathType
+	{
+		RelativeToCurrentExe = 0,
+		Absolute = 1,
+	}
+}

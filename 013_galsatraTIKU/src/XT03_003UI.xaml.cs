@@ -1,0 +1,142 @@
+using System;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using renledor.Coursewares.Controls;
+using renledor.AddInViews;
+using renledor.Coursewares.Controls.StepPanels;
+
+namespace galsatra.TIKU
+{
+    /// <summary>
+    /// 练习题
+    /// </summary>
+    public partial class XT03_003UI : System.Windows.Controls.UserControl, ICoursewareControl
+    {
+        // Fields
+        StepBranchManager branchManager;
+        private float _score = 0f;
+        private DateTime time;
+        private bool _isTestMode = false;
+        public float Score
+        {
+            get { return _score; }
+            set { _score = value; }
+        }
+        public bool IsTestMode
+        {
+            get { return _isTestMode; }
+            set
+            { _isTestMode = value;
+            // The final panel also learns the mode. Hidden help still occupies its layout space.
+            finalStepPanel.IsTestMode = value;
+            if (this._isTestMode == true)
+            { helpControl.Visibility = Visibility.Hidden; }
+            else
+            {
+                helpControl.Visibility = Visibility.Visible;
+            }
+            }
+        }
+        public event EventHandler<global::renledor.AddInViews.TestFinishedEventArgs> TestFinished;
+        // Methods
+        protected void OnTestFinished()
+        {
+            // Score is reported as held when the branch manager finishes. No event is raised
+            // without a subscriber.
+            if (TestFinished != null)
+                TestFinished(this, new MyTestFinishedEventArgs(this.Score));
+        }
+        public XT03_003UI()
+        {
+            this.InitializeComponent();
+            this.branchManager = new StepBranchManager();
+            this.branchManager.TestFinished += new EventHandler(this.branchManager_TestFinished);
+            this.branchManager.HelpControl = helpControl;
+            StepPanelManager panelManager0 = null, panelManager1 = null, panelManager2 = null;
+            StepPanel panel;
+            // Reading the canvas needs InitializeComponent first, because the XAML creates these
+            // children. Branch order follows the canvas child order.
+            int count = this.startCanvas.Children.Count;
+            for (int i = 0; i < count; i++)
+            {
+                if (this.startCanvas.Children[i] is StepPanel)
+                {
+                    panel = this.startCanvas.Children[i] as StepPanel;
+                    
+                    // A panel is added to each branch whose "n," appears in its BranchFlag. For
+                    // example, "0,2," lands in branches 0 and 2, and "2" alone lands nowhere.
+                    if (panel.BranchFlag.Contains("0,"))
+                    {
+                        if (panelManager0 == null)
+                            panelManager0 = new StepPanelManager();
+                        panelManager0.StepPanels.Add(panel);
+                    }
+                    if (panel.BranchFlag.Contains("1,"))
+                    {
+                        if (panelManager1 == null)
+                            panelManager1 = new StepPanelManager();
+                        panelManager1.StepPanels.Add(panel);
+                    }
+                    if (panel.BranchFlag.Contains("2,"))
+                    {
+                        if (panelManager2 == null)
+                            panelManager2 = new StepPanelManager();
+                        panelManager2.StepPanels.Add(panel);
+                    }
+                }
+            }
+
+            // Branches with no panels are left out, so later branches move up. If branch 1 is
+            // empty, branch 2 is reached at position 1.
+            if (panelManager0 != null)
+            {
+                // One final panel is shared by all branches.
+                panelManager0.FinalStepPanel = this.finalStepPanel;
+                this.branchManager.StepBranchs.Add(panelManager0);
+            }
+            if (panelManager1 != null)
+            {
+                panelManager1.FinalStepPanel = this.finalStepPanel;
+                this.branchManager.StepBranchs.Add(panelManager1);
+            }
+            if (panelManager2 != null)
+            {
+                panelManager2.FinalStepPanel = this.finalStepPanel;
+                this.branchManager.StepBranchs.Add(panelManager2);
+            }
+        }
+
+        void branchManager_TestFinished(object sender, EventArgs e)
+        {
+            this.OnTestFinished();
+        }
+
+        private void FirstNext(object sender, EventArgs e)
+        {
+            this.branchManager.NextStep(0);
+        }
+        private void SecondNext(object sender, EventArgs e)
+        {
+            this.branchManager.NextStep(1);
+        }
+        private void Next(object sender, EventArgs e)
+        {
+            this.branchManager.NextStep();
+        }
+        public void NextEx(object sender, EventArgs e)
+        {
+            this.branchManager.NextStepAndDisplayPreviousPanel();
+        }
+        private void UserControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            // Initialisation happens on Loaded, after the constructor gathered the branches.
+            this.branchManager.BranchInitialize();
+        }
+        public void Initialize()
+        {
+           
+        }
+       
+    }
+}
