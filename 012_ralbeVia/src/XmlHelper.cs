@@ -305,6 +305,34 @@ namespace ralbeVia
             return Outlines;
         }
 
+        //根据Id获取大纲内容
+
+        public string GetOutlineContentById(int id)
+        {
+            return GetContentById("KAOSHIDAGANG", id);
+        }
+
+        //根据Id获取计划内容
+
+        public string GetPlanContentById(int id)
+        {
+            return GetContentById("XUEXIJIHUA", id);
+        }
+
+        //返回ID相符的记录的NEIRONG，没有则返回空串
+
+        private string GetContentById(string DataName, int id)
+        {
+            foreach (XmlNode n in GetDocNodeList(DataName))
+            {
+                if (Convert.ToInt32(GetNodeContent(n, "ID")) == id)
+                {
+                    return GetNodeContent(n, "NEIRONG");
+                }
+            }
+            return "";
+        }
+
         //获取全部计划
 
         public IList<StudyPlan> FindAllPlan()
