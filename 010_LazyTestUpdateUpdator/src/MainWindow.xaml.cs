@@ -116,7 +116,7 @@ namespace LazyTest.Update.Updator {
         }
 
         private void Finish_Click(object sender, RoutedEventArgs e) {
-            Process.Start(Path.Combine(ExePath, "LazyTest.UI.exe"));
+            Process.Start(Path.Combine(ExePath, "renledor.exe"));
             this.Close();
         }
     }

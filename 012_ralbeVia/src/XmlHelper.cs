@@ -349,9 +349,8 @@ namespace ralbeVia
                     plan.Content = GetNodeContent(n, "NEIRONG");
                     plan.ID = Convert.ToInt32(GetNodeContent(n, "ID"));
                     plan.XamlContent = (FlowDocument)XamlReader.Parse(plan.Content);
-                    // Convert.ToBoolean on a string accepts only "True" or "False", in any case. A
-                    // stored "1" or "0" throws, and that is what SetStudyPlanFinishStatus writes.
-                    plan.IsFinished = Convert.ToBoolean(GetNodeContent(n, "WANCHENG"));
+                    // WANCHENG holds 1 or 0, as SetStudyPlanFinishStatus writes it.
+                    plan.IsFinished = Convert.ToBoolean(Convert.ToInt32(GetNodeContent(n, "WANCHENG")));
 
                     // Each change to a loaded plan is written to disk at once, one file save per
                     // change.

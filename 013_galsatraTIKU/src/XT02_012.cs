@@ -12,7 +12,6 @@ using System.Windows.Threading;
 using renledor.AddInViews;
 using renledor.Coursewares.Controls;
 using renledor.Coursewares.Controls.StepPanels;
-using renledor.CourseManager;
 
 
 namespace galsatra.TIKU

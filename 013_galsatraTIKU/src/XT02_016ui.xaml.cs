@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using renledor.AddInViews;
 using renledor.Coursewares.Controls;
 using renledor.Coursewares.Controls.StepPanels;
-using renledor.Coursewares.Controls.ConceptTester;
 
 namespace galsatra.TIKU
 {

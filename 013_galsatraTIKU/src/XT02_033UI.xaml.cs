@@ -7,7 +7,6 @@ using renledor.AddInViews;
 using renledor.Coursewares.Controls;
 using renledor.Coursewares.Controls.StepPanels;
 using System.Windows.Media.Effects;
-using renledor.Coursewares.Controls.StaffSkillTrain;
 
 namespace galsatra.TIKU
 {

@@ -4,19 +4,9 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using renledor.Coursewares.Controls;
-using renledor.Coursewares.Controls.Marks;
 using renledor.Coursewares.Controls.StepPanels;
-using renledor.NPOIUtils;
-using NPOI.HSSF.UserModel;
-using NPOI.XSSF.UserModel;
 using System.Collections.Generic;
-using renledor.Business;
-using renledor.StaticClass;
-using renledor.ParameterInfo;
-using renledor.ImageLibrary;
-using renledor.Forms;
 using System.Windows.Automation;
-using AutomationLibrary;
 
 namespace galsatra.TIKU
 {

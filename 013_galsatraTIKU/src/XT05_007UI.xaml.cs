@@ -4,9 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
-using renledor.Coursewares.Utils;
 using renledor.Coursewares.Controls;
-using renledor.Coursewares.Controls.Common;
 using renledor.Coursewares.Controls.StepPanels;
 using renledor.AddInViews;
 

@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Controls;
 using renledor.Helper;
+using ExceptionEventArgs = renledor.Helper.ExceptionEventArgs;
 using renledor.HostViews;
 using renledor.Controls;
 using renledor.Forms;

@@ -12,6 +12,7 @@ namespace renledor.Controls
     using renledor.Properties;
     using renledorDB.Model;
     using Helper;
+    using ExceptionEventArgs = renledor.Helper.ExceptionEventArgs;
     using System.ComponentModel;
 
     public partial class ExamBoard : UserControl
