@@ -215,6 +215,7 @@ namespace renledor.Controls
             TerminateCurrentCourseware();
 
             CoursewareHelper.TestFinished -= this.CoursewareHelper_TestFinished;
+            CoursewareHelper.ExceptionOccured -= this.CoursewareHelper_ExceptionOccured;
         }
 
         private void OnCoursewareHelperTestFinished(object sender, TestFinishedEventArgs e)
@@ -277,14 +278,13 @@ namespace renledor.Controls
 
         private void btnLogin_Click(object sender, RoutedEventArgs e)
         {
-            // The seat number needs at least 2 characters. For the ID, length 15 passes, 16 and 17
-            // are rejected, and 18 or more pass.
+            // The seat number needs at least 2 characters; the ID needs 15 or 18.
             if (this.txtZuoWei.Text.Length < 2)
             {
                 MessageBox.Show("请输入两位数字的座位号！", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 return;
             }
-            else if (this.txtID.Text.Length < 15 || (this.txtID.Text.Length > 15 && this.txtID.Text.Length < 18))
+            else if (this.txtID.Text.Length != 15 && this.txtID.Text.Length != 18)
             {
                 MessageBox.Show("请输入15位或18位数字的身份证号！", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 return;
@@ -302,6 +302,7 @@ namespace renledor.Controls
         {
             OnExamFinished();
             CoursewareHelper.TestFinished -= this.CoursewareHelper_TestFinished;
+            CoursewareHelper.ExceptionOccured -= this.CoursewareHelper_ExceptionOccured;
         }
 
         private void btnExitExam_Click(object sender, RoutedEventArgs e)
@@ -466,6 +467,7 @@ namespace renledor.Controls
             TerminateCurrentCourseware();
 
             CoursewareHelper.TestFinished -= this.CoursewareHelper_TestFinished;
+            CoursewareHelper.ExceptionOccured -= this.CoursewareHelper_ExceptionOccured;
 
             if (this.controlPanel != null)
             {

@@ -67,8 +67,8 @@ namespace renledor.Controls.Forms
 
         void timer_Tick(object sender, EventArgs e)
         {
-            // Auto-submit runs only on a tick where timeCount already exceeds ExamTime.
-            if (timeCount <= ExamTime)
+            // The tick that would reach ExamTime hands the paper in, so the exam ends at minute 50.
+            if (timeCount < ExamTime - 1)
             {
                 timeCount++;
                 progressBar1.Value = timeCount;
@@ -193,7 +193,7 @@ namespace renledor.Controls.Forms
         private void btnTerminateExam_Click(object sender, RoutedEventArgs e)
         {
             // Confirmation is asked only while time remains; TerminateExam may then ask again.
-            if (timeCount <= ExamTime && 
+            if (timeCount < ExamTime && 
                 MessageBox.Show("考试时间未到，您确定要交卷吗？", "结束考试", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No)
             { return; }
 
@@ -222,6 +222,7 @@ namespace renledor.Controls.Forms
 
         public void CloseWindow()
         {
+            timer.Stop();
             mustClose = true;
             this.Close();
         }
