@@ -11,6 +11,7 @@ namespace renledor.Tests
     /// XmlHelper over a fresh copy of the shipped data files (011_renledor/Data) for each test, in a
     /// temporary ApplicationData folder: Mono takes that folder from XDG_CONFIG_HOME.
     /// </summary>
+    [Collection("ApplicationData")]
     public class XmlHelperTests : IDisposable
     {
         readonly string oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
