@@ -18,6 +18,10 @@ namespace renledor.Coursewares.Controls
         public HelpControl()
         {
             Orientation = Orientation.Horizontal;
+            // Top right, clear of the step content, in a Grid or a Canvas alike.
+            HorizontalAlignment = HorizontalAlignment.Right;
+            VerticalAlignment = VerticalAlignment.Top;
+            Canvas.SetRight(this, 0);
             Button help = new Button { Content = "帮助", Width = 60 };
             help.Click += delegate
             {
@@ -41,6 +45,16 @@ namespace renledor.Coursewares.Controls
     /// </summary>
     public class TipsControl : ContentControl
     {
+        public TipsControl()
+        {
+            Content = new Border
+            {
+                Background = Brushes.LightYellow,
+                BorderBrush = Brushes.Gray,
+                BorderThickness = new Thickness(1),
+                Child = new TextBlock { Text = "提示", Margin = new Thickness(4) }
+            };
+        }
     }
 
     /// <summary>
@@ -51,6 +65,10 @@ namespace renledor.Coursewares.Controls
         public CustomRectangle()
         {
             Background = Brushes.Transparent;
+            BorderBrush = Brushes.LightGray;
+            BorderThickness = new Thickness(1);
+            MinWidth = 60;
+            MinHeight = 24;
             Cursor = Cursors.Hand;
         }
     }
@@ -67,10 +85,16 @@ namespace renledor.Coursewares.Controls
 
         public CustomDragSizeControl()
         {
+            Background = Brushes.Gray;
+            MinWidth = 16;
+            MinHeight = 16;
+            Size start = new Size();
+            // The grip's corner stays put, so each change counts from where the drag started.
+            DragStarted += delegate { start = new Size(ActualWidth, ActualHeight); };
             DragDelta += delegate(object sender, DragDeltaEventArgs e)
             {
-                Width = Math.Max(1, ActualWidth + e.HorizontalChange);
-                Height = Math.Max(1, ActualHeight + e.VerticalChange);
+                Width = Math.Max(MinWidth, start.Width + e.HorizontalChange);
+                Height = Math.Max(MinHeight, start.Height + e.VerticalChange);
             };
             DragCompleted += delegate
             {

@@ -45,14 +45,19 @@ namespace renledor.Coursewares.Controls.StepPanels
         }
 
         /// <summary>
-        /// Starts over: every step panel hidden, the first panel of the first branch shown.
+        /// Starts over: every step panel and its tips hidden, the first panel of the first branch shown.
         /// </summary>
         public void BranchInitialize()
         {
             foreach (StepPanelManager branch in _stepBranchs)
             {
                 foreach (StepPanel panel in branch.StepPanels)
+                {
                     panel.Visibility = Visibility.Collapsed;
+                    foreach (UIElement child in panel.Children)
+                        if (child is TipsControl)
+                            child.Visibility = Visibility.Collapsed;
+                }
                 branch.FinalStepPanel.Hide();
             }
             _branch = 0;
