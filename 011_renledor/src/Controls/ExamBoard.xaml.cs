@@ -212,6 +212,10 @@ namespace renledor.Controls
                 }
             }
 
+            // Neither the countdown nor the panel's exam clock may tick on after the window is gone.
+            this.timer.Stop();
+            if (this.controlPanel != null)
+                this.controlPanel.CloseWindow();
             TerminateCurrentCourseware();
 
             CoursewareHelper.TestFinished -= this.CoursewareHelper_TestFinished;
