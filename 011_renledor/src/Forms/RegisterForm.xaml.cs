@@ -43,6 +43,13 @@ namespace renledor.Forms
             RegisterHelper.CodeGot += new RegisterCodeGot(RegisterHelper_CodeGot);
         }
 
+        protected override void OnClosed(EventArgs e)
+        {
+            // A closed form no longer answers the next registration's CodeGot.
+            RegisterHelper.CodeGot -= RegisterHelper_CodeGot;
+            base.OnClosed(e);
+        }
+
         void RegisterHelper_CodeGot(string result)
         {
             // Controls may only be touched on the window's dispatcher thread. Invoke runs GotCode
