@@ -34,11 +34,8 @@ namespace renledor.Coursewares.Controls.StepPanels
                 _helpControl = value;
                 _helpControl.HelpButtonClicked += delegate
                 {
-                    if (_current == null)
-                        return;
-                    foreach (UIElement child in _current.Children)
-                        if (child is TipsControl)
-                            child.Visibility = Visibility.Visible;
+                    if (_current != null)
+                        SetTipsVisibility(_current, Visibility.Visible);
                 };
                 _helpControl.ReDoButtonClicked += delegate { BranchInitialize(); };
             }
@@ -54,9 +51,7 @@ namespace renledor.Coursewares.Controls.StepPanels
                 foreach (StepPanel panel in branch.StepPanels)
                 {
                     panel.Visibility = Visibility.Collapsed;
-                    foreach (UIElement child in panel.Children)
-                        if (child is TipsControl)
-                            child.Visibility = Visibility.Collapsed;
+                    SetTipsVisibility(panel, Visibility.Collapsed);
                 }
                 branch.FinalStepPanel.Hide();
             }
@@ -67,6 +62,13 @@ namespace renledor.Coursewares.Controls.StepPanels
                 _current = _stepBranchs[0].StepPanels[0];
                 _current.Visibility = Visibility.Visible;
             }
+        }
+
+        private static void SetTipsVisibility(StepPanel panel, Visibility visibility)
+        {
+            foreach (UIElement child in panel.Children)
+                if (child is TipsControl)
+                    child.Visibility = visibility;
         }
 
         public void NextStep()
