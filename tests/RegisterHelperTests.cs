@@ -49,17 +49,22 @@ namespace renledor.Tests
         }
 
         [Fact]
-        public void GetRegisterCode2IsEmptyOnAMachineThatNeverReceivedASerial()
+        public void GetRegisterCode2IgnoresASerialWrittenByHand()
         {
             string old = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
             try
             {
+                string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "dravero", "会计电算化", "register.sn");
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                File.WriteAllText(file, "X-1");
                 Assert.Equal("", RegisterHelper.GetRegisterCode2());
             }
             finally
             {
                 Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", old);
+                Directory.Delete(folder, true);
             }
         }
     }

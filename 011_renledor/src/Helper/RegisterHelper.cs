@@ -22,7 +22,7 @@ namespace renledor.Helper
         public static RegisterInfo RegisterInfo { get; set; }
         public static event RegisterCodeGot CodeGot;
 
-        // The serial the server last returned for this machine.
+        // The serial the server last returned for this machine, protected for this user and machine.
         private static string SerialFile
         {
             get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "dravero", "会计电算化", "register.sn"); }
@@ -58,7 +58,7 @@ namespace renledor.Helper
                 if (result.IndexOf("-") > 0 && info.MachineCode == GetMachineCode())
                 {
                     Directory.CreateDirectory(Path.GetDirectoryName(SerialFile));
-                    File.WriteAllText(SerialFile, result);
+                    File.WriteAllBytes(SerialFile, ProtectedData.Protect(Encoding.UTF8.GetBytes(result), Entropy, DataProtectionScope.CurrentUser));
                 }
                 RegisterCodeGot handler = CodeGot;
                 if (handler != null)
@@ -66,12 +66,28 @@ namespace renledor.Helper
             });
         }
 
+        // Binds the kept serial to this machine as well as to this user.
+        private static byte[] Entropy
+        {
+            get { return Encoding.UTF8.GetBytes(GetMachineCode()); }
+        }
+
         /// <summary>
-        /// The serial the register server last returned for this machine; empty when none.
+        /// The serial the register server last returned for this machine and user; empty when none
+        /// or when the file does not unprotect here.
         /// </summary>
         public static string GetRegisterCode2()
         {
-            return File.Exists(SerialFile) ? File.ReadAllText(SerialFile) : "";
+            if (!File.Exists(SerialFile))
+                return "";
+            try
+            {
+                return Encoding.UTF8.GetString(ProtectedData.Unprotect(File.ReadAllBytes(SerialFile), Entropy, DataProtectionScope.CurrentUser));
+            }
+            catch (CryptographicException)
+            {
+                return "";
+            }
         }
 
         /// <summary>
