@@ -14,7 +14,7 @@ namespace LazyTest.Update.Updator {
     /// </summary>
     public partial class MainWindow : Window {
         private static Guid SchoolUID = new Guid("00000000-0000-0000-0000-000000000000");
-        private static string dataPath = @"dravero/brivevel";
+        private static string dataPath = @"dravero/会计电算化/Data";
         public static string AppDataPath {
             get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), dataPath); }
         }
