@@ -205,6 +205,8 @@ namespace renledor.Controls.Forms
             // When time is up, the candidate cannot cancel submission.
             if (timeEnd)
             {
+                // Stopped before the message, so no later tick hands the paper in again.
+                timer.Stop();
                 MessageBox.Show("考试时间到！单击“确定”按钮交卷。", "结束考试", MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
             else if(ExamBoard.ViewdSubjectIndex.Count < ExamBoard.TestSubjects.Count ||
@@ -215,7 +217,7 @@ namespace renledor.Controls.Forms
                { return; }
             }
 
-            // Cancelling either prompt returns before this line, so the timer keeps running.
+            // Cancelling the prompt returns before this line, so the timer keeps running.
             timer.Stop();
             ExamBoard.TerminateExam();
         }
