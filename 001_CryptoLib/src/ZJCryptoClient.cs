@@ -9,9 +9,11 @@ namespace CryptoLib
         #region 加密、解密方法
         public string PublicEncrept(string plainText)
         {
-            RSACryptoServiceProvider rsa = new RSACryptoServiceProvider();
-            rsa.FromXmlString(rsaKey);
-            return ZJCryptoHelper.EncreptRSA(plainText, rsa);
+            using (RSACryptoServiceProvider rsa = new RSACryptoServiceProvider())
+            {
+                rsa.FromXmlString(rsaKey);
+                return ZJCryptoHelper.EncreptRSA(plainText, rsa);
+            }
         }
         #endregion
     }

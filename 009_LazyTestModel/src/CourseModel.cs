@@ -11,7 +11,7 @@ namespace LazyTest.Model
 			Papers = new List<PaperModel>();
 			this.UID = course.UID;
 			this.VersionUID = course.VersionUID;
-			this.Name = Name;
+			this.Name = course.Name;
 			this.Downloaded = downLoaded;
 
 			// Downloaded courses load every paper in full. Otherwise each paper is loaded by

@@ -51,12 +51,10 @@ namespace LazyTest.Model
 
 					// Set QstnType
 					LazyTest.Db.QstnTypes qsntTypes = LazyTest.Db.QstnTypes.SingleChoice;
-					// The part's type comes from its first stored question. A part with no
-					// questions defaults to SingleChoice, and a part whose first row is a case
-					// gets CaseAnalysis.
-					if (item.Qstn.Count > 0) {
-						byte? qType = item.Qstn.First().Type;
-						qsntTypes = (LazyTest.Db.QstnTypes)qType.Value;
+					// The part's type is its stored QstnType; a part without one defaults to
+					// SingleChoice.
+					if (item.QstnType != null) {
+						qsntTypes = (LazyTest.Db.QstnTypes)item.QstnType;
 					}
 
 					// Add Paper Part
@@ -125,9 +123,8 @@ namespace LazyTest.Model
 
 					// Set QstnType
 					LazyTest.Db.QstnTypes qsntTypes = LazyTest.Db.QstnTypes.SingleChoice;
-					if (item.Qstn.Count > 0) {
-						byte? qType = item.Qstn.First().Type;
-						qsntTypes = (LazyTest.Db.QstnTypes)qType.Value;
+					if (item.QstnType != null) {
+						qsntTypes = (LazyTest.Db.QstnTypes)item.QstnType;
 					}
 
 					// Add Paper Part

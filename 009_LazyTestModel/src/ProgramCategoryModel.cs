@@ -41,7 +41,7 @@ namespace LazyTest.Model
 			}
 			foreach (ProgramCategoryModel pcm in Children)
 			{
-				uids = uids.Concat(pcm.GetCourseUIDs()).ToList();
+				uids = uids.Concat(pcm.GetCourseUIDs()).Distinct().ToList();
 			}
 
 			return uids;

@@ -44,9 +44,15 @@ namespace LazyTest.Model
 				fileName = Path.Combine(exePath, fileName);
 			}
 			Stream s = File.Open(fileName, FileMode.Create, FileAccess.Write, FileShare.None);
-			BinaryFormatter bf = new BinaryFormatter();
-			bf.Serialize(s, this);
-			s.Close();
+			try
+			{
+				BinaryFormatter bf = new BinaryFormatter();
+				bf.Serialize(s, this);
+			}
+			finally
+			{
+				s.Close();
+			}
 		}
 		public static T Load<T>(string fileName, StorePathType storePathType = StorePathType.RelativeToCurrentExe)
 		{

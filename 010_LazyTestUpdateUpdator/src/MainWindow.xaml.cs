@@ -26,7 +26,7 @@ namespace LazyTest.Update.Updator {
 
         private void Begin_Click(object sender, RoutedEventArgs e) {
             try {
-                BasicHttpBinding binding = new BasicHttpBinding();
+                BasicHttpBinding binding = new BasicHttpBinding(BasicHttpSecurityMode.Transport);
                 binding.MaxReceivedMessageSize = int.MaxValue;
                 binding.MaxBufferPoolSize = int.MaxValue;
                 binding.ReceiveTimeout = new TimeSpan(0, 10, 0);
@@ -39,7 +39,7 @@ namespace LazyTest.Update.Updator {
                 if (!Directory.Exists(AppDataPath)) {
                     Directory.CreateDirectory(AppDataPath);
                 }
-                var endpointAddress = new EndpointAddress("http://upd.updates.example/UpdateService.svc");
+                var endpointAddress = new EndpointAddress("https://upd.updates.example/UpdateService.svc");
                 UpdateServiceClient updateService = new UpdateServiceClient(binding, endpointAddress);
                 txbInfo.Text += "正在连接更新服务器……\r\n";
                 LazyTest.StoreModels.FileList localFilelist = LazyTest.StoreModels.FileList.LoadFormJson(System.IO.Path.Combine(AppDataPath, "update.pkg"));
@@ -79,6 +79,11 @@ namespace LazyTest.Update.Updator {
                             break;
                         default:
                             break;
+                    }
+                    // A folder kind this updater does not place is skipped, so the other files still land and the list is saved.
+                    if (path == "") {
+                        txbInfo.Text += "跳过文件" + item.FileName + "\r\n";
+                        continue;
                     }
                     File.WriteAllBytes(path, buff);
                     LazyTest.StoreModels.UpdateFileStoreModel nf = new LazyTest.StoreModels.UpdateFileStoreModel();

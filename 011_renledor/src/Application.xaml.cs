@@ -7,6 +7,7 @@ using renledor.Properties;
 using System.Threading;
 using System.Windows.Threading;
 using System.Security.AccessControl;
+using System.Security.Principal;
 namespace renledor
 {
     /// <summary>
@@ -42,8 +43,9 @@ namespace renledor
         {
             try
             {
-                DirectorySecurity fileSecurity = new DirectorySecurity();
-                fileSecurity.AddAccessRule(new FileSystemAccessRule("Everyone", FileSystemRights.FullControl,
+                // The user running the program is added to the folder's access list, which keeps its other entries.
+                DirectorySecurity fileSecurity = Directory.GetAccessControl(foldPath);
+                fileSecurity.AddAccessRule(new FileSystemAccessRule(WindowsIdentity.GetCurrent().User, FileSystemRights.FullControl,
                     InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.None, AccessControlType.Allow));
                 Directory.SetAccessControl(foldPath, fileSecurity);
             }

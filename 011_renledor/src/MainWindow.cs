@@ -519,9 +519,9 @@ namespace renledor
             MessageBoxResult result = MessageBox.Show("您确定要在线升级吗？", "提示", MessageBoxButton.OKCancel);
             if (result == MessageBoxResult.OK)
             {
-                // AutoUpdate.exe is looked up in the process's current working directory.
-                string _appPath = Directory.GetCurrentDirectory();
-                System.Diagnostics.Process.Start(_appPath + "\\AutoUpdate.exe");
+                // AutoUpdate.exe lies beside renledor.exe.
+                string _appPath = AppDomain.CurrentDomain.BaseDirectory;
+                System.Diagnostics.Process.Start(Path.Combine(_appPath, "AutoUpdate.exe"));
 
                 // Environment.Exit ends the process at once. Closing and Closed do not run, so no
                 // exit confirmation is shown.

@@ -2,7 +2,8 @@
 // cannot be had. It serves the files of a folder over WCF (BasicHttpBinding) on 127.0.0.1: the files
 // in <folder>/ProgramFilesDirectory and <folder>/UserDataFilesDirectory, each with that subfolder as
 // its Dir, a UID made from Dir and file name, and its last write time as VersionCode.
-// Start: UpdateService.exe <port> <folder>  (mono UpdateService.exe ... on Linux); Enter stops it.
+// Start: UpdateService.exe <port> <folder> [https]  (mono UpdateService.exe ... on Linux); Enter stops it.
+// With https it serves over TLS, as AutoUpdate.exe asks; the port then needs a certificate bound to it.
 using System;
 using System.IO;
 using System.Linq;
@@ -60,17 +61,18 @@ namespace UpdateService {
             return File.ReadAllBytes(Path.Combine(folder, file.Dir, file.FileName));
         }
 
-        public static ServiceHost Open(int port, string folder) {
-            var host = new ServiceHost(new UpdateService(folder), new Uri("http://127.0.0.1:" + port + "/UpdateService.svc"));
-            var binding = new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue, ReaderQuotas = XmlDictionaryReaderQuotas.Max };
+        public static ServiceHost Open(int port, string folder, string scheme = "http") {
+            var host = new ServiceHost(new UpdateService(folder), new Uri(scheme + "://127.0.0.1:" + port + "/UpdateService.svc"));
+            var binding = new BasicHttpBinding(scheme == "https" ? BasicHttpSecurityMode.Transport : BasicHttpSecurityMode.None) { MaxReceivedMessageSize = int.MaxValue, ReaderQuotas = XmlDictionaryReaderQuotas.Max };
             host.AddServiceEndpoint(typeof(IUpdateService), binding, "");
             host.Open();
             return host;
         }
 
         private static void Main(string[] args) {
-            var host = Open(int.Parse(args[0]), args[1]);
-            Console.WriteLine("UpdateService: http://127.0.0.1:" + args[0] + "/UpdateService.svc serves " + Path.GetFullPath(args[1]));
+            string scheme = args.Length > 2 ? args[2] : "http";
+            var host = Open(int.Parse(args[0]), args[1], scheme);
+            Console.WriteLine("UpdateService: " + scheme + "://127.0.0.1:" + args[0] + "/UpdateService.svc serves " + Path.GetFullPath(args[1]));
             Console.ReadLine();
             host.Close();
         }

@@ -234,11 +234,11 @@ namespace renledor.Controls.Forms
         private void Window_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             // timeCount is not reset here, so after hiding and showing again, counting continues
-            // from the earlier value.
+            // from the earlier value, and the label shows the time that remains.
             if (this.IsVisible)
             {
                 timer.Start();
-                this.txtRemindTime.Text = String.Format("剩余{0}分钟",ExamTime);
+                this.txtRemindTime.Text = String.Format("剩余{0}分钟",(ExamTime-timeCount));
             }
         }
 
