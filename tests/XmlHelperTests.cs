@@ -8,7 +8,7 @@ using Xunit;
 namespace renledor.Tests
 {
     /// <summary>
-    /// XmlHelper over a fresh copy of the shipped data files (011_renledor/Data) for each test, in a
+    /// XmlHelper over a fresh copy of the shipped data files (renledor/Data) for each test, in a
     /// temporary ApplicationData folder: Mono takes that folder from XDG_CONFIG_HOME.
     /// </summary>
     [Collection("ApplicationData")]
