@@ -1,4 +1,4 @@
-// Stand-in for the update web service that AutoUpdate.exe (010_LazyTestUpdateUpdator) asks, which
+// Stand-in for the update web service that AutoUpdate.exe asks, which
 // cannot be had. It serves the files of a folder over WCF (BasicHttpBinding) on 127.0.0.1: the files
 // in <folder>/ProgramFilesDirectory and <folder>/UserDataFilesDirectory, each with that subfolder as
 // its Dir, a UID made from Dir and file name, and its last write time as VersionCode.
