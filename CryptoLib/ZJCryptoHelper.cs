@@ -14,12 +14,11 @@ namespace CryptoLib
             des.GenerateKey();
             return null;
         }
-        public static string DecreptRSA(string base64Username, RSACryptoServiceProvider rsa)
+        public static string DecreptRSA(string base64Cipher, RSACryptoServiceProvider rsa)
         {
-            byte[] cipher = DecodeFromBase64(base64Username);
+            byte[] cipher = DecodeFromBase64(base64Cipher);
             byte[] plainbytes = rsa.Decrypt(cipher, false);
-            string plaintext = ToUtf8String(plainbytes);
-            return plaintext;
+            return ToUtf8String(plainbytes);
         }
 
         #endregion
@@ -27,18 +26,15 @@ namespace CryptoLib
         #region
         public static string ToUtf8String(byte[] plainbytes)
         {
-            UTF8Encoding utf8 = new UTF8Encoding();
-            string plainText = utf8.GetString(plainbytes);
-            return plainText;
+            return new UTF8Encoding().GetString(plainbytes);
         }
 
         #endregion
 
         #region 从Base64String到byte[]
-        public static byte[] DecodeFromBase64(string base64Username)
+        public static byte[] DecodeFromBase64(string base64Cipher)
         {
-            byte[] result = Convert.FromBase64String(base64Username);
-            return result;
+            return Convert.FromBase64String(base64Cipher);
         }
 
         #endregion
@@ -50,14 +46,12 @@ namespace CryptoLib
             //将要加密的字符串保存为 UTF8 的byte格式
             byte[] plainbytes = GetUtf8bytes(plainText);
             byte[] cipher = rsa.Encrypt(plainbytes, false);
-            string base64Username = EncodeToBase64(cipher);
-            return base64Username;
+            return EncodeToBase64(cipher);
         }
         //将cipher（byte[]格式）转换成Base64字符串
         public static string EncodeToBase64(byte[] cipher)
         {
-            string result = Convert.ToBase64String(cipher);
-            return result;
+            return Convert.ToBase64String(cipher);
         }
         #endregion
         #region 从字符串转换到UTF的byte[]
@@ -65,8 +59,7 @@ namespace CryptoLib
         public static byte[] GetUtf8bytes(string plainText)
         {
             //将字符串保存为 UTF8 的byte格式
-            byte[] result = Encoding.UTF8.GetBytes(plainText);
-            return result;
+            return Encoding.UTF8.GetBytes(plainText);
         }
         #endregion
 
