@@ -51,10 +51,10 @@ namespace ralbeVia
             CreateManufactureFolderIfNotExists();
             CreateProductFolderIfNotExists();
 
-            string m_Manufacture = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), manufacture, product);
+            string m_Product = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), manufacture, product);
             // Data files are in the Data subfolder and end in ".z". That folder is not created
             // here, so reads and saves fail if it is missing.
-            return Path.Combine(m_Manufacture, "Data", DataName + ".z");
+            return Path.Combine(m_Product, "Data", DataName + ".z");
         }
 
 
@@ -78,15 +78,13 @@ namespace ralbeVia
 
         private string GetDocString(string DataName, string ComName) 
         {
-            string Doc = "";
             XmlDocument m_Doc = new XmlDocument();
             // A null resolver stops the load from fetching external DTDs or entities.
             m_Doc.XmlResolver = null;
             m_Doc.Load(GetFileString(DataName));
             string docXPath = "/dataroot/" + DataName + "/" + ComName;
             // Throws NullReferenceException if the node is missing, not an empty string.
-            Doc = m_Doc.SelectSingleNode(docXPath).InnerText;
-            return Doc;
+            return m_Doc.SelectSingleNode(docXPath).InnerText;
         }
 
         //返回整个XmlDocument的节点列表
@@ -99,8 +97,7 @@ namespace ralbeVia
             // Each record is a direct child of dataroot named after the data set, so the node name
             // must match DataName.
             string docXPath = "/dataroot/" + DataName;
-            XmlNodeList m_NodeList = m_Doc.SelectNodes(docXPath);
-            return m_NodeList;
+            return m_Doc.SelectNodes(docXPath);
         
         }
 
@@ -137,14 +134,14 @@ namespace ralbeVia
 
         //根据不同的查询条件给方法传入整个XmlDocument的节点列表
 
-        private void FillTestSubjectsList(XmlNodeList nodelist, ref List<TestSubject> subjects, string ziduanName, object testChapterId)
+        private void FillTestSubjectsList(XmlNodeList nodelist, ref List<TestSubject> subjects, string ziduanName, object ziduanValue)
         {
             foreach (XmlNode n in nodelist)
             {
                 // An empty field name means no filter, and every node is added.
                 if (ziduanName != "")
                 {
-                    if (n.SelectSingleNode(ziduanName).InnerText == testChapterId.ToString())
+                    if (n.SelectSingleNode(ziduanName).InnerText == ziduanValue.ToString())
                     {
                         FillSubjectForNode(ref subjects, n);
                     }
@@ -354,7 +351,7 @@ namespace ralbeVia
 
                     // Each change to a loaded plan is written to disk at once, one file save per
                     // change.
-                    plan.PropertyChanged += line_PropertyChanged;
+                    plan.PropertyChanged += StudyPlan_PropertyChanged;
 
                     StudyPlans.Add(plan);
                 }
@@ -364,12 +361,10 @@ namespace ralbeVia
 
         //当StudyPlan中的PropertyChanged事件触发时的操作
 
-        private void line_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        private void StudyPlan_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             StudyPlan plan = sender as StudyPlan;
-            int planID = plan.ID;
-            bool isFinish = plan.IsFinished;
-            SetStudyPlanFinishStatus(planID, isFinish);
+            SetStudyPlanFinishStatus(plan.ID, plan.IsFinished);
         }
 
         //根据知识点的Id与学习的状态设置知识点的学习状态
@@ -489,12 +484,12 @@ namespace ralbeVia
         {
             List<TestSubject> subjects = new List<TestSubject>();
             XmlNodeList m_Subjects = GetDocNodeList("KAOTI");
-            XmlNodeList m_KAOTATMList = GetDocNodeList("KAOJUANKAOTI");
+            XmlNodeList m_KAOJUANKAOTIList = GetDocNodeList("KAOJUANKAOTI");
             foreach (XmlNode n in m_Subjects)
             {
                 // Each question is added once per matching paper-link row, so duplicate links give
                 // duplicate entries, in question file order.
-                foreach (XmlNode ndx in m_KAOTATMList)
+                foreach (XmlNode ndx in m_KAOJUANKAOTIList)
                 {
                     if (GetNodeContent(ndx, "KAOJUANID").Equals(testPaperNumber.ToString()) && GetNodeContent(ndx, "KAOTIID").Equals(GetNodeContent(n, "ID")))
                     {
