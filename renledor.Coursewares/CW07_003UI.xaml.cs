@@ -202,7 +202,7 @@ namespace renledor.Coursewares
             menu.Visibility = System.Windows.Visibility.Visible;
         }
 
-        private void cw01_001_Loaded(object sender, RoutedEventArgs e)
+        private void cw07_003_Loaded(object sender, RoutedEventArgs e)
         {
             // The final panel stays hidden until the last step is reached.
             sixthStepPanel.Hide();
