@@ -26,7 +26,7 @@ namespace renledor.Coursewares
                 // In test mode the help bar is hidden, which takes away both the tips and the redo
                 // action.
                 if (value) { this.helpControl.Visibility = Visibility.Collapsed; }
-                else { this.helpControl.Visibility = Visibility.Visible; ; }
+                else { this.helpControl.Visibility = Visibility.Visible; }
             }
         }
 
@@ -89,7 +89,7 @@ namespace renledor.Coursewares
             this.menu.Visibility = Visibility.Collapsed;
         }
 
-        private void cw01_001_Loaded(object sender, RoutedEventArgs e)
+        private void cw07_001_Loaded(object sender, RoutedEventArgs e)
         {
             secondStepPanel.Hide();
         }
