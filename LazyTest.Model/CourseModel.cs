@@ -15,14 +15,14 @@ namespace LazyTest.Model
 			this.Downloaded = downLoaded;
 
 			// Downloaded courses load every paper in full. Otherwise each paper is loaded by
-			// LoadFromPatial, which stops after its first question or case.
+			// LoadFromPartial, which stops after its first question or case.
 			foreach (var item in course.Paper) {
 				if (downLoaded) {
 					PaperModel p = PaperModel.LoadFrom(item);
 					Papers.Add(p);
 				}
 				else {
-					PaperModel p = PaperModel.LoadFromPatial(item);
+					PaperModel p = PaperModel.LoadFromPartial(item);
 					Papers.Add(p);
 				}
 			}

@@ -50,19 +50,19 @@ namespace LazyTest.Model
 				foreach (var item in paper.PaperPart.OrderBy(p => p.OrderNo)) {
 
 					// Set QstnType
-					LazyTest.Db.QstnTypes qsntTypes = LazyTest.Db.QstnTypes.SingleChoice;
+					LazyTest.Db.QstnTypes qstnType = LazyTest.Db.QstnTypes.SingleChoice;
 					// The part's type is its stored QstnType; a part without one defaults to
 					// SingleChoice.
 					if (item.QstnType != null) {
-						qsntTypes = (LazyTest.Db.QstnTypes)item.QstnType;
+						qstnType = (LazyTest.Db.QstnTypes)item.QstnType;
 					}
 
 					// Add Paper Part
 					PaperPartModel modelPart = new PaperPartModel();
 					modelPart.UID = item.UID;
-					modelPart.Type = qsntTypes;
+					modelPart.Type = qstnType;
 					if (String.IsNullOrEmpty(item.QstnTypeName)) {
-						modelPart.QstnTypeName = Db.__QstnTypes.ToStr(qsntTypes);
+						modelPart.QstnTypeName = Db.__QstnTypes.ToStr(qstnType);
 					}
 					else {
 						modelPart.QstnTypeName = item.QstnTypeName;
@@ -107,7 +107,7 @@ namespace LazyTest.Model
 			return model;
 		}
 
-		public static PaperModel LoadFromPatial(Paper paper) {
+		public static PaperModel LoadFromPartial(Paper paper) {
 			PaperModel model = new PaperModel();
 			model.UID = paper.UID;
 			model.CourseUID = paper.CourseUID;
@@ -122,17 +122,17 @@ namespace LazyTest.Model
 				foreach (var item in paper.PaperPart.OrderBy(p => p.OrderNo)) {
 
 					// Set QstnType
-					LazyTest.Db.QstnTypes qsntTypes = LazyTest.Db.QstnTypes.SingleChoice;
+					LazyTest.Db.QstnTypes qstnType = LazyTest.Db.QstnTypes.SingleChoice;
 					if (item.QstnType != null) {
-						qsntTypes = (LazyTest.Db.QstnTypes)item.QstnType;
+						qstnType = (LazyTest.Db.QstnTypes)item.QstnType;
 					}
 
 					// Add Paper Part
 					PaperPartModel modelPart = new PaperPartModel();
 					modelPart.UID = item.UID;
-					modelPart.Type = qsntTypes;
+					modelPart.Type = qstnType;
 					if (String.IsNullOrEmpty(item.QstnTypeName)) {
-						modelPart.QstnTypeName = Db.__QstnTypes.ToStr(qsntTypes);
+						modelPart.QstnTypeName = Db.__QstnTypes.ToStr(qstnType);
 					}
 					else {
 						modelPart.QstnTypeName = item.QstnTypeName;
@@ -271,8 +271,8 @@ namespace LazyTest.Model
 			OnItemAdded(new PaperItemAddedEventArgs(prt));
 		}
 
-		public void AddPaperPart(LazyTest.Db.QstnTypes type, string title, string qsntTypeName, int scoreCorrect, int scoreWrong, int numOfChoices, int numOfBlanks) {
-			PaperPartModel partModel = new PaperPartModel(type, title, qsntTypeName, scoreCorrect, scoreWrong, numOfChoices, numOfBlanks);
+		public void AddPaperPart(LazyTest.Db.QstnTypes type, string title, string qstnTypeName, int scoreCorrect, int scoreWrong, int numOfChoices, int numOfBlanks) {
+			PaperPartModel partModel = new PaperPartModel(type, title, qstnTypeName, scoreCorrect, scoreWrong, numOfChoices, numOfBlanks);
 			ListItems.Add(partModel);
 			_rebuild();
 			OnItemAdded(new PaperItemAddedEventArgs(partModel));

@@ -39,7 +39,7 @@ namespace LazyTest.Model
 		public static string PaperPartNumOfChoicesInvalid = "选项数量应当在3和6指尖";
 		public static string PaperPartScoreCorrectInvalid = "回答正确得分应当大于0";
 		public static string PaperPartQstnTypeNameNeeded = "必须填写大题题型名称";
-		public static string EditPapeContentr = "编辑试卷内容";
+		public static string EditPaperContent = "编辑试卷内容";
 		public static string PapersFirstElementShouldBePart = "试卷的第一个元素必须是大题，请插入一个大题";
 		public static string PaperCannotBeEmpty = "试卷不能为空";
 		public static string CannotDeletePartWhenItHasQstn = "该大题下已经有试题，不能删除";
