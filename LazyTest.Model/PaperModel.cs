@@ -538,26 +538,26 @@ namespace LazyTest.Model
 		/// skipped. Example: [Part, Q1, Case, Q2, Part, Q3] gives Q1 and Q3.
 		/// </summary>
 		public IEnumerable<QstnModel> GetQstnsNotCase() {
-			bool flag = true;
-			List<QstnModel> mmm = new List<QstnModel>();
+			bool skip = true;
+			List<QstnModel> result = new List<QstnModel>();
 			foreach (var item in ListItems) {
 
 				if (item is CaseModel) {
-					flag = true;
+					skip = true;
 					continue;
 				}
 				if (item is QstnModel) {
-					if (!flag) {
-						mmm.Add(item as QstnModel);
+					if (!skip) {
+						result.Add(item as QstnModel);
 					}
 					continue;
 				}
 				if (item is PaperPartModel) {
-					flag = false;
+					skip = false;
 					continue;
 				}
 			}
-			return mmm;
+			return result;
 		}
 
 		/// <summary>
