@@ -86,15 +86,15 @@ namespace LazyTest.Update.Updator {
                         continue;
                     }
                     File.WriteAllBytes(path, buff);
-                    LazyTest.StoreModels.UpdateFileStoreModel nf = new LazyTest.StoreModels.UpdateFileStoreModel();
-                    nf.FileName = item.FileName;
-                    nf.FileBinary = item.FileBinary;
-                    nf.Dir = item.Dir;
-                    nf.SchoolUID = item.SchoolUID;
-                    nf.VersionCode = item.VersionCode;
-                    nf.UID = item.UID;
+                    LazyTest.StoreModels.UpdateFileStoreModel updatedFile = new LazyTest.StoreModels.UpdateFileStoreModel();
+                    updatedFile.FileName = item.FileName;
+                    updatedFile.FileBinary = item.FileBinary;
+                    updatedFile.Dir = item.Dir;
+                    updatedFile.SchoolUID = item.SchoolUID;
+                    updatedFile.VersionCode = item.VersionCode;
+                    updatedFile.UID = item.UID;
 
-                    localFilelist.SetFile(nf, buff);
+                    localFilelist.SetFile(updatedFile, buff);
                 }
                 localFilelist.SaveToJson(Path.Combine(AppDataPath, "update.pkg"));
                 txbInfo.Text += "完成……\r\n";
