@@ -42,7 +42,7 @@ namespace LazyTest.Update.Updator {
                 var endpointAddress = new EndpointAddress("https://upd.updates.example/UpdateService.svc");
                 UpdateServiceClient updateService = new UpdateServiceClient(binding, endpointAddress);
                 txbInfo.Text += "正在连接更新服务器……\r\n";
-                LazyTest.StoreModels.FileList localFilelist = LazyTest.StoreModels.FileList.LoadFormJson(System.IO.Path.Combine(AppDataPath, "update.pkg"));
+                LazyTest.StoreModels.FileList localFilelist = LazyTest.StoreModels.FileList.LoadFromJson(System.IO.Path.Combine(AppDataPath, "update.pkg"));
                 txbInfo.Text += "正在获取更新列表……\r\n";
                 if(localFilelist == null) {
                     localFilelist = new LazyTest.StoreModels.FileList();

@@ -9,7 +9,7 @@ namespace LazyTest.StoreModels {
     public class FileList {
         public List<UpdateFileStoreModel> UpdateFiles { get; set; } = new List<UpdateFileStoreModel>();
 
-        public static FileList LoadFormJson(string path) {
+        public static FileList LoadFromJson(string path) {
             if (!File.Exists(path)) {
                 return null;
             }

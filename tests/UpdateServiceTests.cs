@@ -65,10 +65,10 @@ namespace renledor.Tests
         }
 
         [Fact]
-        public void After_SaveToJson_and_LoadFormJson_a_second_ask_returns_only_the_changed_file()
+        public void After_SaveToJson_and_LoadFromJson_a_second_ask_returns_only_the_changed_file()
         {
             string pkg = Path.Combine(folder, "update.pkg");
-            Assert.Null(FileList.LoadFormJson(pkg));
+            Assert.Null(FileList.LoadFromJson(pkg));
             var first = new FileList();
             Update(first);
             first.SaveToJson(pkg);
@@ -76,7 +76,7 @@ namespace renledor.Tests
             File.WriteAllText(b, "b2");
             File.SetLastWriteTimeUtc(b, DateTime.UtcNow.AddMinutes(1));
 
-            var local = FileList.LoadFormJson(pkg);
+            var local = FileList.LoadFromJson(pkg);
             Assert.Equal("b.z", Update(local).UpdateFiles.Single().FileName);
             Assert.Equal(2, local.UpdateFiles.Count);
             Assert.Equal("b2", Encoding.UTF8.GetString(local.UpdateFiles.Single(f => f.FileName == "b.z").FileBinary));
