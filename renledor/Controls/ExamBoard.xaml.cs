@@ -72,7 +72,7 @@ namespace renledor.Controls
                     this.ParentWindow.Focus();
                     this.controlPanel.Owner = this.ParentWindow;
                     this.controlPanel.Show();
-                    PlayCoureware(PlayMode.Play);
+                    PlayCourseware(PlayMode.Play);
                 }
             }
         }
@@ -352,7 +352,7 @@ namespace renledor.Controls
             }
         }
 
-        public void PlayCoureware(PlayMode mode)
+        public void PlayCourseware(PlayMode mode)
         {
             this.PlayCourseware(mode, true);
         }

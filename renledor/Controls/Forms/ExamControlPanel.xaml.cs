@@ -168,7 +168,7 @@ namespace renledor.Controls.Forms
             // "txtScore" is 8 characters, so "txtScore12" gives 12 and selects index 11.
             int index = int.Parse(score.Name.Substring(8));
             ExamBoard.SelectedIndex = index - 1;
-            ExamBoard.PlayCoureware(PlayMode.Play);
+            ExamBoard.PlayCourseware(PlayMode.Play);
             this.selectorPanel.Visibility = System.Windows.Visibility.Collapsed;
         }
 
@@ -244,17 +244,17 @@ namespace renledor.Controls.Forms
 
         private void btnPrevious_Click(object sender, RoutedEventArgs e)
         {
-            ExamBoard.PlayCoureware(PlayMode.Previous);
+            ExamBoard.PlayCourseware(PlayMode.Previous);
         }
 
         private void btnNext_Click(object sender, RoutedEventArgs e)
         {
-            ExamBoard.PlayCoureware(PlayMode.Next);
+            ExamBoard.PlayCourseware(PlayMode.Next);
         }
 
         private void btnReDo_Click(object sender, RoutedEventArgs e)
         {
-            ExamBoard.PlayCoureware(PlayMode.Play);
+            ExamBoard.PlayCourseware(PlayMode.Play);
         }
 
         private void btnMarkIt_Click(object sender, RoutedEventArgs e)
