@@ -33,7 +33,7 @@ namespace renledor.Controls
 
             // These lists are created once here. Initialize clears them instead of replacing them,
             // so outside references keep seeing the same instances.
-            this.ViewdSubjectIndex = new List<int>();
+            this.ViewedSubjectIndex = new List<int>();
             this.MarkedSubjectIndex = new List<int>();
             this.FinishSubjectIndex = new List<int>();
 
@@ -85,7 +85,7 @@ namespace renledor.Controls
         }
 
         #region Properties
-        public List<int> ViewdSubjectIndex
+        public List<int> ViewedSubjectIndex
         {
             get;
             set;
@@ -162,7 +162,7 @@ namespace renledor.Controls
             CoursewareHelper.TestFinished += this.CoursewareHelper_TestFinished;
             CoursewareHelper.ExceptionOccured += this.CoursewareHelper_ExceptionOccured;
 
-            this.ViewdSubjectIndex.Clear();
+            this.ViewedSubjectIndex.Clear();
             this.MarkedSubjectIndex.Clear();
             this.FinishSubjectIndex.Clear();
 
@@ -325,7 +325,7 @@ namespace renledor.Controls
                 int n = this.TestSubjects.Count;
                 for (int i = 0; i < n; i++)
                 {
-                    if (!this.ViewdSubjectIndex.Contains(i))
+                    if (!this.ViewedSubjectIndex.Contains(i))
                     {
                         (this.wrapPanel.Children[i] as TextBlock).Background = new SolidColorBrush(Colors.DarkGray);
                     }
@@ -429,9 +429,9 @@ namespace renledor.Controls
                 this.TestSubjects[this.SelectedIndex].IsExamPassing = false;
                 this.controlPanel.TestSubject = this.TestSubjects[this.SelectedIndex];
 
-                if (!this.ViewdSubjectIndex.Contains(this.SelectedIndex))
+                if (!this.ViewedSubjectIndex.Contains(this.SelectedIndex))
                 {
-                    this.ViewdSubjectIndex.Add(this.SelectedIndex);
+                    this.ViewedSubjectIndex.Add(this.SelectedIndex);
                 }
                 if (this.MarkedSubjectIndex.Contains(this.SelectedIndex))
                 {

@@ -132,7 +132,7 @@ namespace renledor.Controls.Forms
                 {
                     item.Background = new SolidColorBrush(Colors.Red);
                 }
-                else if(ExamBoard.ViewdSubjectIndex.Contains(i))
+                else if(ExamBoard.ViewedSubjectIndex.Contains(i))
                 {
                     item.Background = new SolidColorBrush(Colors.Green);
                 }
@@ -209,7 +209,7 @@ namespace renledor.Controls.Forms
                 timer.Stop();
                 MessageBox.Show("考试时间到！单击“确定”按钮交卷。", "结束考试", MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
-            else if(ExamBoard.ViewdSubjectIndex.Count < ExamBoard.TestSubjects.Count ||
+            else if(ExamBoard.ViewedSubjectIndex.Count < ExamBoard.TestSubjects.Count ||
                 ExamBoard.MarkedSubjectIndex.Count > 0)
             {
                if(MessageBox.Show("您还有题目未浏览或状态为标识，您确定要交卷吗？", "结束考试", 
