@@ -85,7 +85,7 @@ namespace renledor.Controls
 
         void CoursewareHelper_ExceptionOccured(object sender, ExceptionEventArgs e)
         {
-            this.Dispatcher.BeginInvoke(new EventHandler<ExceptionEventArgs>(OnCourswareHelperExceptionOccured), sender, e);
+            this.Dispatcher.BeginInvoke(new EventHandler<ExceptionEventArgs>(OnCoursewareHelperExceptionOccured), sender, e);
         }
 
         void CoursewareHelper_TestFinished(object sender, TestFinishedEventArgs e)
@@ -93,7 +93,7 @@ namespace renledor.Controls
             this.Dispatcher.BeginInvoke(new EventHandler<TestFinishedEventArgs>(OnCoursewareHelperTestFinished), sender, e);
         }
 
-        void OnCourswareHelperExceptionOccured(object sender, ExceptionEventArgs e)
+        void OnCoursewareHelperExceptionOccured(object sender, ExceptionEventArgs e)
         {
             MessageBox.Show(e.Exception.Message, Properties.Resources.AppTitle, MessageBoxButton.OK, MessageBoxImage.Hand);
         }

@@ -186,7 +186,7 @@ namespace renledor.Controls
         {
             // Queues the handler on this control's dispatcher, so the message box and panels are
             // touched on the UI thread.
-            this.Dispatcher.BeginInvoke(new EventHandler<ExceptionEventArgs>(this.OnCourswareHelperExceptionOccured), new object[] { sender, e });
+            this.Dispatcher.BeginInvoke(new EventHandler<ExceptionEventArgs>(this.OnCoursewareHelperExceptionOccured), new object[] { sender, e });
         }
 
         private void CoursewareHelper_TestFinished(object sender, TestFinishedEventArgs e)
@@ -194,7 +194,7 @@ namespace renledor.Controls
             this.Dispatcher.BeginInvoke(new EventHandler<TestFinishedEventArgs>(this.OnCoursewareHelperTestFinished), new object[] { sender, e });
         }
 
-        private void OnCourswareHelperExceptionOccured(object sender, ExceptionEventArgs e)
+        private void OnCoursewareHelperExceptionOccured(object sender, ExceptionEventArgs e)
         {
             MessageBox.Show(e.Exception.Message, renledor.Properties.Resources.AppTitle, MessageBoxButton.OK, MessageBoxImage.Hand);
         }
