@@ -107,7 +107,7 @@ namespace renledor.Controls.Forms
             }
         }
 
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void btnStudentBack_Click(object sender, RoutedEventArgs e)
         {
             this.studentInfoPanel.Visibility = System.Windows.Visibility.Collapsed;
         }
