@@ -26,7 +26,7 @@ namespace renledor
             // A synchronous Invoke at Render priority with an empty delegate returns only after
             // the dispatcher has run queued work at that priority or higher. Pending layout and
             // rendering happen before the caller continues.
-            obj.Dispatcher.Invoke(DispatcherPriority.Render, new MyDelegate(delegate { }));
+            obj.Dispatcher.Invoke(DispatcherPriority.Render, new NoArgDelegate(delegate { }));
         }
 
         public MainWindow()
@@ -579,6 +579,6 @@ namespace renledor
         /// <summary>
         /// Signature for the empty callback passed to Dispatcher.Invoke in Refresh.
         /// </summary>
-        private delegate void MyDelegate();
+        private delegate void NoArgDelegate();
     }
 }
