@@ -520,8 +520,7 @@ namespace renledor
             if (result == MessageBoxResult.OK)
             {
                 // AutoUpdate.exe lies beside renledor.exe.
-                string _appPath = AppDomain.CurrentDomain.BaseDirectory;
-                System.Diagnostics.Process.Start(Path.Combine(_appPath, "AutoUpdate.exe"));
+                System.Diagnostics.Process.Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AutoUpdate.exe"));
 
                 // Environment.Exit ends the process at once. Closing and Closed do not run, so no
                 // exit confirmation is shown.
