@@ -27,24 +27,24 @@ namespace galsatra.TIKU
             this.branchManager = new StepBranchManager();
             this.branchManager.TestFinished += new EventHandler(this.branchManager_TestFinished);
             this.branchManager.HelpControl = this.helpControl;
-            StepPanelManager item = null;
+            StepPanelManager manager1 = null;
             StepPanelManager manager2 = null;
             StepPanelManager manager3 = null;
             // Branches are built once here from the canvas children, so panels added to the canvas
             // later are not picked up.
             int count = this.startCanvas.Children.Count;
-            int num2 = 0;
+            int i = 0;
             while (true)
             {
                 StepPanel panel;
-                if (num2 >= count)
+                if (i >= count)
                 {
                     // Only non-empty branches are added, always in flag order 0, 1, 2. If no panel
                     // carries "0,", the "1," branch takes list index 0.
-                    if (item != null)
+                    if (manager1 != null)
                     {
-                        item.FinalStepPanel = this.finalStepPanel;
-                        this.branchManager.StepBranchs.Add(item);
+                        manager1.FinalStepPanel = this.finalStepPanel;
+                        this.branchManager.StepBranchs.Add(manager1);
                     }
                     if (manager2 != null)
                     {
@@ -60,18 +60,18 @@ namespace galsatra.TIKU
                 }
                 // Children that are not StepPanels are skipped. Panels keep their canvas order
                 // within a branch.
-                if (this.startCanvas.Children[num2] is StepPanel)
+                if (this.startCanvas.Children[i] is StepPanel)
                 {
-                    panel = (StepPanel)this.startCanvas.Children[num2];
+                    panel = (StepPanel)this.startCanvas.Children[i];
                     // Each flag is tested on its own by substring, so a panel whose flag lists
                     // several branches joins each of them.
                     if (panel.BranchFlag.Contains("0,"))
                     {
-                        if (item == null)
+                        if (manager1 == null)
                         {
-                            item = new StepPanelManager();
+                            manager1 = new StepPanelManager();
                         }
-                        item.StepPanels.Add(panel);
+                        manager1.StepPanels.Add(panel);
                     }
                     if (panel.BranchFlag.Contains("1,"))
                     {
@@ -90,7 +90,7 @@ namespace galsatra.TIKU
                         manager3.StepPanels.Add(panel);
                     }
                 }
-                num2++;
+                i++;
             }
         }
 
