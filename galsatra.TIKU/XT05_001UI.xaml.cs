@@ -21,7 +21,6 @@ namespace galsatra.TIKU
             this.branchManager = new renledor.Coursewares.Controls.StepPanels.StepBranchManager();
             this.branchManager.TestFinished += new EventHandler(branchManager_TestFinished);
             this.branchManager.HelpControl = helpControl;
-            renledor.Coursewares.Controls.StepPanels.StepBranchManager branchManager = this.branchManager;
             renledor.Coursewares.Controls.StepPanelManager sbManager1 = null;
             renledor.Coursewares.Controls.StepPanelManager sbManager2 = null;
             renledor.Coursewares.Controls.StepPanelManager sbManager3 = null;
@@ -39,19 +38,19 @@ namespace galsatra.TIKU
                     {
                         if (sbManager1 == null)
                             sbManager1 = new renledor.Coursewares.Controls.StepPanelManager();
-                        sbManager1.StepPanels.Add((renledor.Coursewares.Controls.StepPanel)temp);
+                        sbManager1.StepPanels.Add(temp);
                     }
                     if (temp.BranchFlag.Contains("1,"))
                     {
                         if (sbManager2 == null)
                             sbManager2 = new renledor.Coursewares.Controls.StepPanelManager();
-                        sbManager2.StepPanels.Add((renledor.Coursewares.Controls.StepPanel)temp);
+                        sbManager2.StepPanels.Add(temp);
                     }
                     if (temp.BranchFlag.Contains("2,"))
                     {
                         if (sbManager3 == null)
                             sbManager3 = new renledor.Coursewares.Controls.StepPanelManager();
-                        sbManager3.StepPanels.Add((renledor.Coursewares.Controls.StepPanel)temp);
+                        sbManager3.StepPanels.Add(temp);
                     }
 
                 }
