@@ -62,9 +62,9 @@ namespace galsatra.TIKU
             branchManager = new StepBranchManager();
             branchManager.TestFinished += new EventHandler(branchManager_TestFinished);
             branchManager.HelpControl = helpControl;
-            StepPanelManager one = null;
-            StepPanelManager another = null;
-            StepPanelManager and = null;
+            StepPanelManager firstBranch = null;
+            StepPanelManager secondBranch = null;
+            StepPanelManager thirdBranch = null;
 
             StepPanel stepPanel;
             // Canvas child order becomes step order within each branch. Children that are not
@@ -78,38 +78,38 @@ namespace galsatra.TIKU
                     // panel can be placed in several branches when its flag lists several markers.
                     if (stepPanel.BranchFlag.Contains("0,"))    //第一分支
                     {
-                        if (one == null) one = new StepPanelManager();
-                        one.StepPanels.Add(stepPanel);
+                        if (firstBranch == null) firstBranch = new StepPanelManager();
+                        firstBranch.StepPanels.Add(stepPanel);
                     }
                     if (stepPanel.BranchFlag.Contains("1,"))    //第二分支
                     {
-                        if (another == null) another = new StepPanelManager();
-                        another.StepPanels.Add(stepPanel);
+                        if (secondBranch == null) secondBranch = new StepPanelManager();
+                        secondBranch.StepPanels.Add(stepPanel);
                     }
                     if (stepPanel.BranchFlag.Contains("2,"))
                     {
-                        if(and == null)and = new StepPanelManager();
-                        and.StepPanels.Add(stepPanel);
+                        if(thirdBranch == null)thirdBranch = new StepPanelManager();
+                        thirdBranch.StepPanels.Add(stepPanel);
                     }
                 }
             }
             // Empty branches are never added, so later branches shift down. If only "1," and "2,"
             // panels exist, they land at indexes 0 and 1.
-            if (one != null)
+            if (firstBranch != null)
             {
                 // All branches finish on one shared final panel.
-                one.FinalStepPanel = finalStepPanel;
-                branchManager.StepBranchs.Add(one);
+                firstBranch.FinalStepPanel = finalStepPanel;
+                branchManager.StepBranchs.Add(firstBranch);
             }
-            if (another != null)
+            if (secondBranch != null)
             {
-                another.FinalStepPanel = finalStepPanel;
-                branchManager.StepBranchs.Add(another);
+                secondBranch.FinalStepPanel = finalStepPanel;
+                branchManager.StepBranchs.Add(secondBranch);
             }
-            if(and != null)
+            if(thirdBranch != null)
             {
-                and.FinalStepPanel = finalStepPanel;
-                branchManager.StepBranchs.Add(and);
+                thirdBranch.FinalStepPanel = finalStepPanel;
+                branchManager.StepBranchs.Add(thirdBranch);
             }
         }
 

@@ -62,9 +62,9 @@ namespace galsatra.TIKU
             branchManager = new StepBranchManager();
             branchManager.TestFinished += new EventHandler(branchManager_TestFinished);
             branchManager.HelpControl = helpControl;
-            StepPanelManager one = null;
-            StepPanelManager another = null;
-            StepPanelManager and = null;
+            StepPanelManager firstBranch = null;
+            StepPanelManager secondBranch = null;
+            StepPanelManager thirdBranch = null;
 
             StepPanel stepPanel;
             // The order of canvas children defines step order. Anything other than a StepPanel is
@@ -78,38 +78,38 @@ namespace galsatra.TIKU
                     // naming several markers puts the panel in each branch.
                     if (stepPanel.BranchFlag.Contains("0,"))    //第一分支
                     {
-                        if (one == null) one = new StepPanelManager();
-                        one.StepPanels.Add(stepPanel);
+                        if (firstBranch == null) firstBranch = new StepPanelManager();
+                        firstBranch.StepPanels.Add(stepPanel);
                     }
                     if (stepPanel.BranchFlag.Contains("1,"))    //第二分支
                     {
-                        if (another == null) another = new StepPanelManager();
-                        another.StepPanels.Add(stepPanel);
+                        if (secondBranch == null) secondBranch = new StepPanelManager();
+                        secondBranch.StepPanels.Add(stepPanel);
                     }
                     if (stepPanel.BranchFlag.Contains("2,"))
                     {
-                        if(and == null)and = new StepPanelManager();
-                        and.StepPanels.Add(stepPanel);
+                        if(thirdBranch == null)thirdBranch = new StepPanelManager();
+                        thirdBranch.StepPanels.Add(stepPanel);
                     }
                 }
             }
             // Branches are registered in fixed order with empty ones left out, so an index can
             // differ from its flag. Without "0," panels, the "1," branch is index 0.
-            if (one != null)
+            if (firstBranch != null)
             {
                 // The branches share a single final panel.
-                one.FinalStepPanel = finalStepPanel;
-                branchManager.StepBranchs.Add(one);
+                firstBranch.FinalStepPanel = finalStepPanel;
+                branchManager.StepBranchs.Add(firstBranch);
             }
-            if (another != null)
+            if (secondBranch != null)
             {
-                another.FinalStepPanel = finalStepPanel;
-                branchManager.StepBranchs.Add(another);
+                secondBranch.FinalStepPanel = finalStepPanel;
+                branchManager.StepBranchs.Add(secondBranch);
             }
-            if(and != null)
+            if(thirdBranch != null)
             {
-                and.FinalStepPanel = finalStepPanel;
-                branchManager.StepBranchs.Add(and);
+                thirdBranch.FinalStepPanel = finalStepPanel;
+                branchManager.StepBranchs.Add(thirdBranch);
             }
         }
 
